@@ -40,9 +40,10 @@ namespace AI_pristavani
             rychlostniomezeni = int.Parse(r);
             if (rychlostniomezeni == 0) rychlostniomezeni = int.MaxValue;
 
-            // Elapsed fires on pool threads every 10 ms, so a slow request can let handlers
-            // overlap and share the static flags.
+            // Elapsed fires once on a pool thread 10 ms after each start, and the handler starts
+            // the timer again when it ends, so handlers never overlap and share the static flags.
             System.Timers.Timer T = new System.Timers.Timer(10);
+            T.AutoReset = false;
             T.Elapsed += Timer_Elapsed;
 
             left = false;
@@ -110,6 +111,8 @@ namespace AI_pristavani
 
             Console.Clear();
             Console.WriteLine(sb.ToString());
+
+            ((System.Timers.Timer)sender).Start();
         }
 
         static void AI()

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Tests
@@ -9,7 +10,7 @@ namespace Tests
         [Theory]
         [InlineData(1, "RIGHT")]
         [InlineData(4, "LEFT")]
-        public void AutopilotLandsFromEitherSideOfThePad(int seed, string firstPush)
+        public async Task AutopilotLandsFromEitherSideOfThePad(int seed, string firstPush)
         {
             using (var server = new StandIn(seed))
             using (var autopilot = StandIn.Mono("AI_pristavani.exe", "localhost:" + server.Port))
@@ -20,7 +21,7 @@ namespace Tests
                     autopilot.Kill();
                 Assert.True(ended, "the autopilot did not end");
 
-                string[] output = read.Result.Split('\n').Select(l => l.Trim()).Where(l => l != "").ToArray();
+                string[] output = (await read).Split('\n').Select(l => l.Trim()).Where(l => l != "").ToArray();
 
                 Assert.StartsWith("L=", output[0]);
                 Assert.StartsWith("X=", output[2]);

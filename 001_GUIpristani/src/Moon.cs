@@ -163,28 +163,37 @@ namespace GUI_pristani
 
             // The lander is 20 x 20 world units centred on X, Y, so 60 px at scale 3.
             g.DrawImage(moon, new RectangleF(scaledPointMoved(new PointF(X, Y), height, new PointF(-10, -10)), new SizeF(20 * scale, 20 * scale)));
+            // Every paint gets a new copy of the resource image and new pens, so they are
+            // disposed here; the brushes are the shared system ones.
+            moon.Dispose();
+            linePen.Dispose();
+            houskaPen.Dispose();
 
             if (right)
             {
-                g.FillRectangle(new SolidBrush(Color.Red), new RectangleF(scaledPointMoved(new PointF(X, Y), height, new PointF(-15, 3)), new SizeF(8 * scale, 3 * scale)));
+                g.FillRectangle(Brushes.Red, new RectangleF(scaledPointMoved(new PointF(X, Y), height, new PointF(-15, 3)), new SizeF(8 * scale, 3 * scale)));
             }
             if (left)
             {
-                g.FillRectangle(new SolidBrush(Color.Red), new RectangleF(scaledPointMoved(new PointF(X, Y), height, new PointF(7, 3)), new SizeF(8 * scale, 3 * scale)));
+                g.FillRectangle(Brushes.Red, new RectangleF(scaledPointMoved(new PointF(X, Y), height, new PointF(7, 3)), new SizeF(8 * scale, 3 * scale)));
             }
             if (up)
             {
-                g.FillRectangle(new SolidBrush(Color.Red), new RectangleF(scaledPointMoved(new PointF(X, Y), height, new PointF(-2.5f, 8)), new SizeF(5 * scale, 8 * scale)));
+                g.FillRectangle(Brushes.Red, new RectangleF(scaledPointMoved(new PointF(X, Y), height, new PointF(-2.5f, 8)), new SizeF(5 * scale, 8 * scale)));
             }
 
 
-            g.FillRectangle(new SolidBrush(Color.Black), width - 60, 0, 60, height);
+            g.FillRectangle(Brushes.Black, width - 60, 0, 60, height);
             // Bar height is (height - 20) * P / maxP, running from red at empty to green at full.
             // At height 592 and half fuel it is 286 px and colour (127, 75, 0).
-            g.FillRectangle(new SolidBrush(Color.FromArgb((int)(255 - (P / maxP) * 255), (int)(0x0 + (P / maxP) * 150), 0)), (float)(width - 50), (float)(height - 10 - (height - 20) * (P / maxP)), 40f, (float)((height - 20) * (P / maxP)));
-            g.DrawRectangle(new Pen(Color.White, 2), width - 50, 10, 40, height - 20);
+            using (var palivoBrush = new SolidBrush(Color.FromArgb((int)(255 - (P / maxP) * 255), (int)(0x0 + (P / maxP) * 150), 0)))
+                g.FillRectangle(palivoBrush, (float)(width - 50), (float)(height - 10 - (height - 20) * (P / maxP)), 40f, (float)((height - 20) * (P / maxP)));
+            using (var ramPen = new Pen(Color.White, 2))
+                g.DrawRectangle(ramPen, width - 50, 10, 40, height - 20);
 
-            g.DrawString("Rychlost: Y=" + Vy.ToString("0.00") + " X=" + Vx.ToString("0.00"), new Font(new FontFamily("Courier New"), 10, FontStyle.Regular, GraphicsUnit.Pixel), new SolidBrush(Color.White), 10, height - 20);
+            using (var fontFamily = new FontFamily("Courier New"))
+            using (var font = new Font(fontFamily, 10, FontStyle.Regular, GraphicsUnit.Pixel))
+                g.DrawString("Rychlost: Y=" + Vy.ToString("0.00") + " X=" + Vx.ToString("0.00"), font, Brushes.White, 10, height - 20);
         }
 
         /// <summary>

@@ -41,7 +41,8 @@ namespace AI_pristavani
             if (rychlostniomezeni == 0) rychlostniomezeni = int.MaxValue;
 
             // Elapsed fires once on a pool thread 10 ms after each start, and the handler starts
-            // the timer again when it ends, so handlers never overlap and share the static flags.
+            // the timer again when it ends while the game goes on, so handlers never overlap and
+            // share the static flags.
             System.Timers.Timer T = new System.Timers.Timer(10);
             T.AutoReset = false;
             T.Elapsed += Timer_Elapsed;
@@ -79,7 +80,17 @@ namespace AI_pristavani
         private static void Timer_Elapsed(object sender, ElapsedEventArgs e)
         {
             AI();
-            moon.refresh(up, left, right);
+            // The timer would drop an HTTP or parse error and leave Main waiting forever, so the
+            // error ends the program with its message.
+            try
+            {
+                moon.refresh(up, left, right);
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine(ex.Message);
+                Environment.Exit(1);
+            }
 
             StringBuilder sb = new StringBuilder();
             sb.Append("L=");
@@ -112,7 +123,7 @@ namespace AI_pristavani
             Console.Clear();
             Console.WriteLine(sb.ToString());
 
-            ((System.Timers.Timer)sender).Start();
+            if (moon.state == 0) ((System.Timers.Timer)sender).Start();
         }
 
         static void AI()

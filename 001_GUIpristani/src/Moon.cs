@@ -164,10 +164,8 @@ namespace GUI_pristani
             // The lander is 20 x 20 world units centred on X, Y, so 60 px at scale 3.
             g.DrawImage(moon, new RectangleF(scaledPointMoved(new PointF(X, Y), height, new PointF(-10, -10)), new SizeF(20 * scale, 20 * scale)));
             // Every paint gets a new copy of the resource image and new pens, so they are
-            // disposed here; the brushes are the shared system ones.
+            // disposed once drawn; the brushes are the shared system ones.
             moon.Dispose();
-            linePen.Dispose();
-            houskaPen.Dispose();
 
             if (right)
             {
@@ -188,8 +186,9 @@ namespace GUI_pristani
             // At height 592 and half fuel it is 286 px and colour (127, 75, 0).
             using (var palivoBrush = new SolidBrush(Color.FromArgb((int)(255 - (P / maxP) * 255), (int)(0x0 + (P / maxP) * 150), 0)))
                 g.FillRectangle(palivoBrush, (float)(width - 50), (float)(height - 10 - (height - 20) * (P / maxP)), 40f, (float)((height - 20) * (P / maxP)));
-            using (var ramPen = new Pen(Color.White, 2))
-                g.DrawRectangle(ramPen, width - 50, 10, 40, height - 20);
+            g.DrawRectangle(houskaPen, width - 50, 10, 40, height - 20);
+            linePen.Dispose();
+            houskaPen.Dispose();
 
             using (var fontFamily = new FontFamily("Courier New"))
             using (var font = new Font(fontFamily, 10, FontStyle.Regular, GraphicsUnit.Pixel))

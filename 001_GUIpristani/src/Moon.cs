@@ -119,13 +119,12 @@ namespace GUI_pristani
         private string[] request(string page)
         {
             List<string> response = new List<string>();
-            string result = uri + page;
 
-            var request = (HttpWebRequest)WebRequest.Create(result);
+            var request = (HttpWebRequest)WebRequest.Create(uri + page);
             
             request.AutomaticDecompression = DecompressionMethods.GZip;
 
-            using (var rawResponse = (HttpWebResponse)request.GetResponse())
+            using (var rawResponse = request.GetResponse())
             {
                 using (var stream = rawResponse.GetResponseStream())
                 {
@@ -144,14 +143,11 @@ namespace GUI_pristani
 
         public void paint(Graphics g, int height, int width)
         {
-            Color grayColor = Color.Gray;
-            Color whiteColor = Color.White;
-
             Image moon = Properties.Resources.image;
 
-            Pen linePen = new Pen(grayColor, 2);
+            Pen linePen = new Pen(Color.Gray, 2);
             linePen.DashPattern = new float[] { 1, 1 };
-            Pen houskaPen = new Pen(whiteColor, 2);
+            Pen houskaPen = new Pen(Color.White, 2);
 
 
             // Ground is dashed grey out to 1000 world units each side; the pad between L and R is
@@ -184,8 +180,8 @@ namespace GUI_pristani
             g.FillRectangle(Brushes.Black, width - 60, 0, 60, height);
             // Bar height is (height - 20) * P / maxP, running from red at empty to green at full.
             // At height 592 and half fuel it is 286 px and colour (127, 75, 0).
-            using (var palivoBrush = new SolidBrush(Color.FromArgb((int)(255 - (P / maxP) * 255), (int)(0x0 + (P / maxP) * 150), 0)))
-                g.FillRectangle(palivoBrush, (float)(width - 50), (float)(height - 10 - (height - 20) * (P / maxP)), 40f, (float)((height - 20) * (P / maxP)));
+            using (var palivoBrush = new SolidBrush(Color.FromArgb((int)(255 - (P / maxP) * 255), (int)((P / maxP) * 150), 0)))
+                g.FillRectangle(palivoBrush, width - 50, height - 10 - (height - 20) * (P / maxP), 40f, (height - 20) * (P / maxP));
             g.DrawRectangle(houskaPen, width - 50, 10, 40, height - 20);
             linePen.Dispose();
             houskaPen.Dispose();

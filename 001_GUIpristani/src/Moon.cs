@@ -197,12 +197,10 @@ namespace GUI_pristani
         /// </summary>
         private PointF scaledPoint(PointF p, int height)
         {
-
-
             p.X += offset.X;
             p.X *= scale;
 
-            p.Y += offset.X;
+            p.Y += offset.Y;
             p.Y *= scale;
 
             p.Y = height - p.Y - 30;

@@ -46,7 +46,7 @@ namespace GUI_pristani
             this.betterPanel1.Name = "betterPanel1";
             this.betterPanel1.Size = new System.Drawing.Size(742, 592);
             this.betterPanel1.TabIndex = 0;
-            this.betterPanel1.Paint += new System.Windows.Forms.PaintEventHandler(this.panel1_Paint);
+            this.betterPanel1.Paint += new System.Windows.Forms.PaintEventHandler(this.betterPanel1_Paint);
             this.betterPanel1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Form1_MouseDown);
             this.betterPanel1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Form1_MouseMove);
             this.betterPanel1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Form1_MouseUp);

@@ -50,7 +50,7 @@ namespace GUI_pristani
             timerRefresh.Start();
         }
 
-        private void panel1_Paint(object sender, PaintEventArgs e)
+        private void betterPanel1_Paint(object sender, PaintEventArgs e)
         {
             moon.paint(e.Graphics, betterPanel1.Height, betterPanel1.Width);
         }

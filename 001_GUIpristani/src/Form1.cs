@@ -21,7 +21,7 @@ namespace GUI_pristani
             url = Microsoft.VisualBasic.Interaction.InputBox(
                 "Simulátor přistání na měsíci\r\n\r\nOvládání hry probíhá pomocí: \r\n - Klávesnice (šipky Nahoru, Doleva a Doprava) \r\n - Myši (s levým tlačítkem na rozích obrazovky)\r\n\r\nAdresa serveru:",
                 "Spuštění hry",
-                "http://localhost:8000/");
+                url);
 
             if (url == "")
             {

@@ -118,23 +118,23 @@ namespace AI_pristavani
         /// </summary>
         private string[] request(string page)
         {
-            List<string> x = new List<string>();
+            List<string> lines = new List<string>();
 
             string url = uri + page;
 
             var myRequest = (HttpWebRequest)WebRequest.Create(url);
             myRequest.AutomaticDecompression = DecompressionMethods.GZip;
-            using (var response = (HttpWebResponse)myRequest.GetResponse())
+            using (var response = myRequest.GetResponse())
             using (var stream = response.GetResponseStream())
             using (var reader = new StreamReader(stream))
             {
                 while (!reader.EndOfStream)
                 {
-                    x.Add(reader.ReadLine());
+                    lines.Add(reader.ReadLine());
                 }
             }
 
-            return x.ToArray();
+            return lines.ToArray();
         }
     }
 }

@@ -43,9 +43,9 @@ namespace AI_pristavani
             // Elapsed fires once on a pool thread 10 ms after each start, and the handler starts
             // the timer again when it ends while the game goes on, so handlers never overlap and
             // share the static flags.
-            System.Timers.Timer T = new System.Timers.Timer(10);
-            T.AutoReset = false;
-            T.Elapsed += Timer_Elapsed;
+            System.Timers.Timer timer = new System.Timers.Timer(10);
+            timer.AutoReset = false;
+            timer.Elapsed += Timer_Elapsed;
 
             left = false;
             right = false;
@@ -58,7 +58,7 @@ namespace AI_pristavani
             // to read.
             moon = new Moon(url);
 
-            T.Start();
+            timer.Start();
 
 
             // Busy-waits until refresh sets a final state; Main returning would end the process
@@ -68,10 +68,10 @@ namespace AI_pristavani
                 //Když je 0, běží se
             }
 
-            T.Stop();
+            timer.Stop();
 
             Console.Clear();
-            Console.WriteLine((moon.state == 1 ? "Zdar!" : "Krach!"));
+            Console.WriteLine(moon.state == 1 ? "Zdar!" : "Krach!");
         }
 
         /// <summary>
